@@ -1,0 +1,38 @@
+using LorvaTec.Application;
+using LorvaTec.Infrastructure;
+
+namespace LorvaTec.Api;
+public class Startup {
+    public Startup(IConfiguration configuration) {
+        Configuration = configuration;
+    }
+    public IConfiguration Configuration { get; }
+
+    public void ConfigureServices(IServiceCollection services) {
+        services.AddApplication();
+        services.AddInfrastructure(Configuration);
+
+        services.AddControllers();
+        services.AddOpenApiDocument(config => {
+			config.Title = "LorvaTec API ";
+		});
+    }
+    public void Configure(IApplicationBuilder app, IWebHostEnvironment env) {
+        if (env.IsDevelopment()) {
+            app.UseDeveloperExceptionPage();
+        }
+
+        app.UseOpenApi();
+        app.UseSwaggerUi3();
+
+        app.UseHttpsRedirection();
+
+        app.UseRouting();
+
+        app.UseAuthorization();
+
+        app.UseEndpoints(endpoints => {
+            endpoints.MapControllers();
+        });
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace LorvaTec.Application.Interfaces
+{
+    public interface ICustomer
+    {
+        Task<List<string>> GetExistVatNumbers();
+    }
+}

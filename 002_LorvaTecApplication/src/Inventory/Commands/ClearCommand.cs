@@ -1,0 +1,8 @@
+using MediatR;
+
+namespace LorvaTec.Application.Inventory.Commands
+{
+    public class ClearCommand: IRequest<string>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using MediatR;
+using System;
+
+namespace LorvaTec.Application.Licence.Commands
+{
+    public class GetLastQueryAtCommand : IRequest<DateTime>
+    {
+    }
+}

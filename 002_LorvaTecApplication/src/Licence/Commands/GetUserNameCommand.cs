@@ -1,0 +1,8 @@
+using MediatR;
+
+namespace LorvaTec.Application.Licence.Commands
+{
+    public class GetUserNameCommand:IRequest<string>
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using LorvaTec.Application.Interfaces;
+using LorvaTec.Application.Sklads.Queries;
+using MediatR;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace LorvaTec.Application.Sklads.Handlers
+{
+    public class GetValuationCommandHandler : IRequestHandler<GetValuationCommand, string>
+    {
+        public GetValuationCommandHandler(IUnitofWork unitofWork)
+        {
+            UnitofWork = unitofWork;
+        }
+
+        public IUnitofWork UnitofWork { get; }
+
+        public async Task<string> Handle(GetValuationCommand request, CancellationToken cancellationToken)
+        {
+            return await UnitofWork.Sklads.GetValuation();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using LorvaTec.Application.Sklads.Dto;
+using MediatR;
+using System.Collections.Generic;
+
+namespace LorvaTec.Application.Sklads.Queries
+{
+    public class GetBestSellersCommand : IRequest<List<WarningReportDto>>{}
+    
+}

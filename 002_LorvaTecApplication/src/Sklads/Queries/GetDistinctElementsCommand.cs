@@ -1,0 +1,12 @@
+using Models.App.CashRegister;
+using MediatR;
+using System.Collections.Generic;
+
+namespace LorvaTec.Application.Sklads.Queries
+{
+    public class GetDistinctElementsCommand : IRequest<List<FoodCategory>>
+    {
+    }
+
+    
+}

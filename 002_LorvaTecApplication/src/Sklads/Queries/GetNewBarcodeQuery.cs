@@ -1,0 +1,10 @@
+using MediatR;
+
+namespace LorvaTec.Application.Sklads.Queries
+{
+    public class GetNewBarcodeQuery : IRequest<string>
+    {
+    }
+
+    
+}

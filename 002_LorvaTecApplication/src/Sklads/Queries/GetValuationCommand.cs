@@ -1,0 +1,7 @@
+using MediatR;
+
+namespace LorvaTec.Application.Sklads.Queries
+{
+    public class GetValuationCommand : IRequest<string>{}
+    
+}

@@ -1,0 +1,14 @@
+using AutoMapper;
+using MediatR;
+using LorvaTec.Application.Common.Mappings;
+using Models.Entities;
+
+namespace LorvaTec.Application.Users.Commands
+{
+    /// <summary>
+    /// Inherits all User fields, so clients send a full user shape.
+    /// </summary>
+    public class CreateNewUserCommand : User, IRequest<string>
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using AutoMapper;
+using MediatR;
+using LorvaTec.Application.Common.Mappings;
+using Models.Entities;
+
+namespace LorvaTec.Application.Users.Commands
+{
+    /// <summary>
+    /// The result is the User entity, not UserDto.
+    /// </summary>
+    public class GetUserByIdCommand : IRequest<User>
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using AutoMapper;
+using MediatR;
+using LorvaTec.Application.Common.Mappings;
+using Models.Entities;
+using System.Collections.Generic;
+
+namespace LorvaTec.Application.Users.Commands
+{
+    /// <summary>
+    /// Has no fields; it only selects the list handler.
+    /// </summary>
+    public class GetUsersListCommand : IRequest<List<User>>
+    {
+    }
+}

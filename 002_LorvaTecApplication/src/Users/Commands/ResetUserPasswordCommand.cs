@@ -1,0 +1,15 @@
+using AutoMapper;
+using MediatR;
+using LorvaTec.Application.Common.Mappings;
+using Models.Entities;
+
+namespace LorvaTec.Application.Users.Commands
+{
+    /// <summary>
+    /// Id alone identifies the user whose password is reset.
+    /// </summary>
+    public class ResetUserPasswordCommand:IRequest<string>
+    {
+        public int Id { get; set; }
+    }
+}

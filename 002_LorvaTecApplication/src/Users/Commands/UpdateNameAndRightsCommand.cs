@@ -1,0 +1,14 @@
+using AutoMapper;
+using MediatR;
+using LorvaTec.Application.Common.Mappings;
+using Models.Entities;
+
+namespace LorvaTec.Application.Users.Commands
+{
+    /// <summary>
+    /// Inherits User's fields and is mapped back to User by its handler.
+    /// </summary>
+    public class UpdateNameAndRightsCommand :User, IRequest<string>
+    {
+    }
+}
