@@ -23,7 +23,7 @@ public class Startup {
         }
 
         app.UseOpenApi();
-        app.UseSwaggerUi3();
+        app.UseSwaggerUi();
 
         app.UseHttpsRedirection();
 

@@ -16,9 +16,9 @@ namespace LorvaTec.Application
             // Every MediatR request resolves this open generic behavior, so each request's
             // validators run before its handler is reached.
             services.AddTransient(typeof(MediatR.IPipelineBehavior<,>), typeof(ValidationBehavior<,>));
-            // Validators are found by scanning this assembly; a validator defined elsewhere is
-            // never run by the behavior.
-            services.AddValidatorsFromAssembly(Assembly.GetExecutingAssembly());
+            // Validators are found by scanning this assembly, internal ones included; a validator
+            // defined elsewhere is never run by the behavior.
+            services.AddValidatorsFromAssembly(Assembly.GetExecutingAssembly(), includeInternalTypes: true);
 
             return services;
         }

@@ -1,12 +1,9 @@
 using GreeceEInvoice.Models.Entities;
 using GreeceEInvoice.Models.Extensions;
-using LorvaTec.Application.Common.Exceptions;
-using LorvaTec.Application.People.Commands;
 using LorvaTec.Application.Shops.Commands;
 using LorvaTec.Application.Shops.Dtos;
 using LorvaTec.Application.Shops.Queries;
 using LorvaTec.Application.Sklads.Commands;
-using LorvaTec.Infrastructure.GreeceEInvoice;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
@@ -178,9 +175,7 @@ namespace LorvaTec.Api.Controllers
                         CountrySpecific = "Gr";
                         break;
                 }
-                  // The path is joined with a backslash, so the report file is found only where
-                  // that separator is valid.
-                  var reportPath = webHostEnvironment.WebRootPath + @"\Reports\DeliveryNote"+ CountrySpecific + ".rdlc";
+                  var reportPath = Path.Combine(webHostEnvironment.WebRootPath, "Reports", "DeliveryNote" + CountrySpecific + ".rdlc");
 
                 LocalReport localReport = new LocalReport
                 {

@@ -163,7 +163,7 @@ namespace LorvaTec.Api.Controllers
         {
             try
             {
-                List<WarningReportDto> result = await Mediator.Send(new WarningStockCommand { IncludNegtive = true });
+                List<WarningReportDto> result = await Mediator.Send(new GetBestSellersCommand());
 
                 return result;
             }

@@ -6,9 +6,9 @@ namespace LorvaTec.Application.Interfaces
 {
     public interface IInvetory
     {
-        Task<string> InsertOneRecord(Inventory inventory);
+        Task<string> InsertOneRecord(Models.Entities.Inventory inventory);
         Task<string> Clear();
         Task<string> RemoveLastOne(int id,string barcode);
-        Task<List<Inventory>> Get();
+        Task<List<Models.Entities.Inventory>> Get();
     }
 }

@@ -1,5 +1,4 @@
 using AutoMapper;
-using LorvaTec.Application.Common.Mappings;
 using LorvaTec.Application.Users.Commands;
 using Models.Entities;
 

@@ -38,7 +38,7 @@ namespace LorvaTec.Infrastructure.Repositories
         {
             // The document total is the sum of PriceAfterDiscount times Quantity over all items,
             // e.g. 2 items at 3.50 and 1 at 10 give 17.00. An empty list gives 0.
-            var sumDocument = summary.ShoppingLists.Select(shopList => new { Suma = shopList.PriceAfterDiscount * shopList.Quantity }).Sum(d=>d.Suma);
+            var sumDocument = summary.ShoppingLists.Select(shopList => new { Suma = shopList.PriceAfterDiscount * (decimal)shopList.Quantity }).Sum(d=>d.Suma);
             var newSummary = new ShoppingListSummary
             {
                 ByUser = summary.ByUser,
@@ -257,7 +257,7 @@ namespace LorvaTec.Infrastructure.Repositories
         /// </summary>
         public async Task<string> UpdateOne(UpdateOneCommand summary)
         {
-            var sumDocument = summary.ShoppingLists.Select(shopList => new { Suma = shopList.PriceAfterDiscount * shopList.Quantity }).Sum(d => d.Suma);
+            var sumDocument = summary.ShoppingLists.Select(shopList => new { Suma = shopList.PriceAfterDiscount * (decimal)shopList.Quantity }).Sum(d => d.Suma);
             var newSummary = new ShoppingListSummary
             {
                 DocumentId = summary.DocumentId,
@@ -333,7 +333,7 @@ namespace LorvaTec.Infrastructure.Repositories
                 // written back, rather than summed again from all items. A missing header reads as
                 // 0.
                 var sumDocument = await connection.ExecuteScalarAsync<decimal>(sql, new { DocumentId = shoppingList.DocumentId });
-                sumDocument += shoppingList.PriceAfterDiscount*shoppingList.Quantity;
+                sumDocument += shoppingList.PriceAfterDiscount*(decimal)shoppingList.Quantity;
                 sql = "update ShoppingListSummary set Suma=@Suma, ByUser=@ByUser where DocumentId=@DocumentId";
                 await connection.ExecuteAsync(sql, new { Suma = sumDocument, oneProduct.ByUser , shoppingList.DocumentId });
                 return InsertResult;

@@ -1096,7 +1096,7 @@ namespace LorvaTec.Infrastructure.Repositories
         {
             List<FoodCategory> Result = new List<FoodCategory>();
             //Images/LOGO.png
-            byte[] imageBytes = File.ReadAllBytes(this.hostingEnvironment.WebRootPath + "\\Images\\LOGO.png");
+            byte[] imageBytes = File.ReadAllBytes(Path.Combine(this.hostingEnvironment.WebRootPath, "Images", "LOGO.png"));
             using (var connection = new SqlConnection(string.Format(configuration.GetConnectionString("DefalutConnection"), username, password)))
             {
                 connection.Open();
@@ -1126,7 +1126,7 @@ namespace LorvaTec.Infrastructure.Repositories
                         if (reader.HasRows) // if there are rows
                         {
                             //计算图像台路径
-                            string ImagesFullPath = this.hostingEnvironment.WebRootPath + "\\Images\\";
+                            string ImagesFullPath = Path.Combine(this.hostingEnvironment.WebRootPath, "Images");
                             while (reader.Read()) //get data
                             {
                                 foreach (var food in Result)
@@ -1142,7 +1142,7 @@ namespace LorvaTec.Infrastructure.Repositories
                                             break;
                                         }
                                         //读取文件
-                                        food.ImageData = File.ReadAllBytes(ImagesFullPath + food.ImageUrl);
+                                        food.ImageData = File.ReadAllBytes(Path.Combine(ImagesFullPath, food.ImageUrl));
                                         break;
                                     }
                                 }

@@ -13,6 +13,13 @@ namespace Models.Enums
         ChangePrice=4,
         ShoppingCart = 5,
         Price2 = 6,
-        DeleteOrders = 7
+        DeleteOrders = 7,
+        Users,
+        Suppliers,
+        Products,
+        Customers,
+        Archive,
+        Establishment,
+        SalesAgent
     }
 }

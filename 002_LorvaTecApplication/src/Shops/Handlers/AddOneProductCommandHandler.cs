@@ -1,4 +1,3 @@
-using LorvaTec.Application.Common.Helpers;
 using LorvaTec.Application.Interfaces;
 using LorvaTec.Application.Shops.Commands;
 using MediatR;

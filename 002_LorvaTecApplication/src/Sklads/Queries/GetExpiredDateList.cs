@@ -1,4 +1,4 @@
-using LorvaTec.Application.Sklads.Dtos;
+using LorvaTec.Application.Sklads.Dto;
 using MediatR;
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace LorvaTec.Application.Sklads.Queries
     /// <summary>
     /// Query for stock that expires within the given number of days.
     /// </summary>
-    public class GetExpiredDateList:IRequest<List<SkladSummaryDto>>
+    public class GetExpiredDateList : IRequest<List<SkladDto>>
     {
         public int days { get; set; }
     }

@@ -1,6 +1,5 @@
 using AutoMapper;
 using MediatR;
-using LorvaTec.Application.Common.Mappings;
 using Models.Entities;
 using System.Collections.Generic;
 
