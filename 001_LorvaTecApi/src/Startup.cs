@@ -9,6 +9,8 @@ public class Startup {
     public IConfiguration Configuration { get; }
 
     public void ConfigureServices(IServiceCollection services) {
+        // SkladRepository reads the skladsetting ids with code page 1250.
+        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         services.AddApplication();
         services.AddInfrastructure(Configuration);
 

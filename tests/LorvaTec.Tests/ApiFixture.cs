@@ -1,6 +1,7 @@
 using System.Data.SqlClient;
 using System.Net.Http.Json;
 using System.Text.Json;
+using System.Net.Http.Json;
 using Dapper;
 using LorvaTec.Api;
 using Microsoft.AspNetCore.Hosting;

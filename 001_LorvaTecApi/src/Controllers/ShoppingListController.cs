@@ -256,7 +256,7 @@ namespace LorvaTec.Api.Controllers
             }
         }
         [HttpPut("NickName")]
-        public async Task<ActionResult<bool>> UpdateNickName (UpdateNickNameCommand command) 
+        public async Task<ActionResult<bool>> UpdateNickName ([FromQuery] UpdateNickNameCommand command) 
         {
             try
             {
