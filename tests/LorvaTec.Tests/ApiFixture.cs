@@ -78,6 +78,12 @@ public class ApiFixture : IDisposable
         return connection.ExecuteScalar<T>(sql, parameters);
     }
 
+    public List<string> ScalarList(string database, string sql, object parameters = null)
+    {
+        using var connection = new SqlConnection(ConnectionString(database));
+        return connection.Query<string>(sql, parameters).ToList();
+    }
+
     public void Dispose()
     {
         foreach (var factory in factories) factory.Dispose();
