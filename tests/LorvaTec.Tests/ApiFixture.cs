@@ -88,6 +88,7 @@ public class ApiFixture : IDisposable
     {
         foreach (var factory in factories) factory.Dispose();
         server.Stop();
+        Directory.Delete(Data, true);
     }
 
     private static string FindRoot()
