@@ -198,13 +198,6 @@ namespace SqlServerStandIn
             if (databaseLength > 0)
                 loginDatabase = Encoding.Unicode.GetString(payload, databaseOffset, databaseLength * 2);
             database = loginDatabase;
-            try { Connection(); }
-            catch (Exception ex)
-            {
-                response.Error(4060, $"Cannot open database \"{database}\" requested by the login. {ex.Message}");
-                response.Done(0xFD, 0x02, 0, 0);
-                return;
-            }
             response.EnvChange(1, database, "master");
             response.EnvChangeBytes(7, new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }, Array.Empty<byte>());
             var loginAck = new TokenWriter();
@@ -409,11 +402,11 @@ namespace SqlServerStandIn
                 "tinyint" => ColumnKind.TinyInt,
                 "bit" => ColumnKind.Bit,
                 "real" => ColumnKind.Real,
-                "float" or "double" => ColumnKind.Float,
-                "decimal" or "numeric" or "money" or "smallmoney" or "num" => ColumnKind.Decimal,
-                "datetime" or "datetime2" or "date" or "smalldatetime" => ColumnKind.DateTime,
-                "nvarchar" or "varchar" or "nchar" or "char" or "text" or "ntext" => ColumnKind.NVarChar,
-                "varbinary" or "binary" or "image" or "blob" => ColumnKind.VarBinary,
+                "float" => ColumnKind.Float,
+                "decimal" or "numeric" or "money" or "num" => ColumnKind.Decimal,
+                "datetime" => ColumnKind.DateTime,
+                "nvarchar" or "varchar" or "text" => ColumnKind.NVarChar,
+                "varbinary" => ColumnKind.VarBinary,
                 _ => null
             };
         }

@@ -62,14 +62,6 @@ namespace SqlServerStandIn
                         var bytes = Bytes(length);
                         return length == 4 ? BitConverter.ToSingle(bytes, 0) : BitConverter.ToDouble(bytes, 0);
                     }
-                case 0x6E: // MONEYN
-                    {
-                        Byte();
-                        int length = Byte();
-                        if (length == 0) return null;
-                        long raw = length == 4 ? Integer(4) : ((long)Integer(4) << 32) | (uint)Integer(4);
-                        return raw / 10000m;
-                    }
                 case 0x6A: // DECIMALN
                 case 0x6C: // NUMERICN
                     {
@@ -88,26 +80,14 @@ namespace SqlServerStandIn
                         Byte();
                         int length = Byte();
                         if (length == 0) return null;
-                        if (length == 4)
-                            return new DateTime(1900, 1, 1).AddDays(Integer(2) & 0xFFFF).AddMinutes(Integer(2) & 0xFFFF);
                         long days = Integer(4), ticks = Integer(4) & 0xFFFFFFFF;
                         return new DateTime(1900, 1, 1).AddDays(days).AddMilliseconds(Math.Round(ticks * 10 / 3.0));
                     }
-                case 0x24: // GUIDN
-                    {
-                        Byte();
-                        int length = Byte();
-                        return length == 0 ? null : new Guid(Bytes(length)).ToString();
-                    }
                 case 0xE7: // NVARCHAR
-                case 0xEF: // NCHAR
-                case 0xA7: // BIGVARCHAR
-                case 0xAF: // BIGCHAR
                 case 0xA5: // BIGVARBINARY
-                case 0xAD: // BIGBINARY
                     {
                         int maxLength = UInt16();
-                        bool text = type != 0xA5 && type != 0xAD;
+                        bool text = type == 0xE7;
                         if (text) Bytes(5);
                         byte[] bytes;
                         if (maxLength == 0xFFFF)
@@ -117,8 +97,7 @@ namespace SqlServerStandIn
                             int length = UInt16();
                             bytes = length == 0xFFFF ? null : Bytes(length);
                         }
-                        if (bytes == null || !text) return bytes;
-                        return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(bytes) : Encoding.Latin1.GetString(bytes);
+                        return bytes == null || !text ? bytes : Encoding.Unicode.GetString(bytes);
                     }
                 default:
                     throw new NotSupportedException($"Parameter type 0x{type:X2} is not supported.");

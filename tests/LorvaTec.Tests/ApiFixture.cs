@@ -1,7 +1,4 @@
 using System.Data.SqlClient;
-using System.Net.Http.Json;
-using System.Text.Json;
-using System.Net.Http.Json;
 using Dapper;
 using LorvaTec.Api;
 using Microsoft.AspNetCore.Hosting;
@@ -17,7 +14,6 @@ namespace LorvaTec.Tests;
 /// </summary>
 public class ApiFixture : IDisposable
 {
-    public static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web);
     public readonly string Root = FindRoot();
     public readonly string Data = Path.Combine(Path.GetTempPath(), "lorvatec-" + Guid.NewGuid().ToString("N"));
     public readonly string WebRoot;
@@ -101,15 +97,3 @@ public class ApiFixture : IDisposable
 
 [CollectionDefinition("api")]
 public class ApiCollection : ICollectionFixture<ApiFixture> { }
-
-public static class HttpExtensions
-{
-    public static async Task<T> Read<T>(this HttpResponseMessage response) =>
-        await response.Content.ReadFromJsonAsync<T>(ApiFixture.Json);
-
-    public static async Task<HttpResponseMessage> Put<T>(this HttpClient client, string url, T body) =>
-        await client.PutAsJsonAsync(url, body);
-
-    public static async Task<HttpResponseMessage> Post<T>(this HttpClient client, string url, T body) =>
-        await client.PostAsJsonAsync(url, body);
-}

@@ -24,7 +24,7 @@ public class InventoryTests(ApiFixture api)
     }
 
     private async Task<HttpResponseMessage> Count(int id, string name, string barcode, float actual) =>
-        await Client.Post("api/Inventory", new { Id = id, Nazov = name, Barcode = barcode, Cena = 1.5m, Surplus = 4, Actual = actual, Byuser = "eva" });
+        await Client.PostAsJsonAsync("api/Inventory", new { Id = id, Nazov = name, Barcode = barcode, Cena = 1.5m, Surplus = 4, Actual = actual, Byuser = "eva" });
 
     private List<string> Uncounted() => api.ScalarList("Sklad", "select barcode from inventuraList order by barcode");
 
@@ -92,7 +92,7 @@ public class InventoryTests(ApiFixture api)
     [Fact]
     public async Task Counts_refuse_a_line_without_barcode()
     {
-        var response = await Client.Post("api/Inventory", new { Id = 1, Nazov = "X" });
+        var response = await Client.PostAsJsonAsync("api/Inventory", new { Id = 1, Nazov = "X" });
         Assert.Contains("Barcode is required!", await response.Content.ReadAsStringAsync());
     }
 

@@ -35,7 +35,7 @@ public class LicenceCustomerThirdPartTests(ApiFixture api)
     {
         Licence("");
         Assert.Equal(DateTime.Today.AddDays(-10), await LastQuery());
-        var response = await Client.Put("api/LicenceId/lastquery", new { Value = "c3RvcmVk" });
+        var response = await Client.PutAsJsonAsync("api/LicenceId/lastquery", new { Value = "c3RvcmVk" });
         Assert.Equal("OK", await response.Content.ReadAsStringAsync());
         Assert.Equal("c3RvcmVk", api.Scalar<string>("Licence", "select LastQueryDate from Licence"));
         Assert.Equal(DateTime.Today, await LastQuery());
@@ -83,8 +83,8 @@ public class LicenceCustomerThirdPartTests(ApiFixture api)
         });
         var client = api.CreateClient(new() { ["ThirdPart:Enabled"] = "true", ["ThirdPart:Url"] = $"http://127.0.0.1:{port}/" });
         var barcode = "41" + DateTime.Now.Ticks.ToString()[^11..];
-        await client.Post("api/Sklads", new { Nazov = "Olej", Barcode = barcode, Kod = "OL1", Cena = 3m, PovCena = 4m, Cena2 = 2.5m });
-        await client.Put("api/Sklads", new { Nazov = "Olej 1l", Barcode = barcode, Kod = "OL1", Cena = 4m, PovCena = 4m, Cena2 = 2.5m });
+        await client.PostAsJsonAsync("api/Sklads", new { Nazov = "Olej", Barcode = barcode, Kod = "OL1", Cena = 3m, PovCena = 4m, Cena2 = 2.5m });
+        await client.PutAsJsonAsync("api/Sklads", new { Nazov = "Olej 1l", Barcode = barcode, Kod = "OL1", Cena = 4m, PovCena = 4m, Cena2 = 2.5m });
         await receiving.WaitAsync(TimeSpan.FromSeconds(10));
 
         Assert.Equal("OL1", (string)received[0]["product_model"]);
@@ -99,7 +99,7 @@ public class LicenceCustomerThirdPartTests(ApiFixture api)
 
         var unreachable = api.CreateClient(new() { ["ThirdPart:Enabled"] = "true", ["ThirdPart:Url"] = $"http://127.0.0.1:{FreePort()}/" });
         var other = "42" + DateTime.Now.Ticks.ToString()[^11..];
-        var created = await unreachable.Post("api/Sklads", new { Nazov = "Ocot", Barcode = other, Cena = 1m });
+        var created = await unreachable.PostAsJsonAsync("api/Sklads", new { Nazov = "Ocot", Barcode = other, Cena = 1m });
         Assert.Equal("1", await created.Content.ReadAsStringAsync());
     }
 }

@@ -16,7 +16,7 @@ public class ProofReadingTests(ApiFixture api)
 
     private async Task<int> Create(params object[] items)
     {
-        var response = await Client.Post("api/ProofReading", new { WareHouseName = "Sklad A", ByUser = "eva", Items = items });
+        var response = await Client.PostAsJsonAsync("api/ProofReading", new { WareHouseName = "Sklad A", ByUser = "eva", Items = items });
         var text = await response.Content.ReadAsStringAsync();
         Assert.True(text.StartsWith("OK "), text);
         return int.Parse(text[3..]);
@@ -26,7 +26,7 @@ public class ProofReadingTests(ApiFixture api)
     public async Task J41_J42_J44_create_add_a_line_and_read_the_check_with_its_lines()
     {
         var id = await Create(Item(1, "Cukor", "8581", 10));
-        var added = await Client.Post($"api/ProofReading/{id}", new { ProofId = id, Id = 2, Nazov = "Soľ", Barcode = "8582", Mnozstvo = 5 });
+        var added = await Client.PostAsJsonAsync($"api/ProofReading/{id}", new { ProofId = id, Id = 2, Nazov = "Soľ", Barcode = "8582", Mnozstvo = 5 });
         Assert.Equal("OK", await added.Content.ReadAsStringAsync());
 
         var check = await Client.GetFromJsonAsync<JsonObject>($"api/ProofReading/{id}");
@@ -58,7 +58,7 @@ public class ProofReadingTests(ApiFixture api)
     public async Task J46_update_the_header()
     {
         var id = await Create(Item(1, "Cukor", "8581", 10));
-        var response = await Client.Put("api/ProofReading", new { ProofId = id, WareHouseName = "Sklad B", ByUser = "jan" });
+        var response = await Client.PutAsJsonAsync("api/ProofReading", new { ProofId = id, WareHouseName = "Sklad B", ByUser = "jan" });
         Assert.Equal("OK", await response.Content.ReadAsStringAsync());
         var check = await Client.GetFromJsonAsync<JsonObject>($"api/ProofReading/{id}");
         Assert.Equal("Sklad B", (string)check["wareHouseName"]);
@@ -70,13 +70,13 @@ public class ProofReadingTests(ApiFixture api)
     {
         var id = await Create(Item(1, "Cukor", "8581", 10, 3));
         var update = new { ProofId = id, Id = 1, Nazov = "Cukor biely", Barcode = "8581", Mnozstvo = 10, Surplus = 2 };
-        var updated = await Client.Put($"api/ProofReading/{id}", update);
+        var updated = await Client.PutAsJsonAsync($"api/ProofReading/{id}", update);
         Assert.Equal("OK", await updated.Content.ReadAsStringAsync());
         var line = (await Client.GetFromJsonAsync<JsonObject>($"api/ProofReading/{id}"))["items"][0];
         Assert.Equal(5f, (float)line["surplus"]);
         Assert.Equal("Cukor biely", (string)line["nazov"]);
 
-        var unknown = await Client.Put($"api/ProofReading/{id}", new { ProofId = id, Id = 99, Nazov = "X", Barcode = "1", Surplus = 1 });
+        var unknown = await Client.PutAsJsonAsync($"api/ProofReading/{id}", new { ProofId = id, Id = 99, Nazov = "X", Barcode = "1", Surplus = 1 });
         Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
         Assert.Contains("Not effected", await unknown.Content.ReadAsStringAsync());
     }
@@ -111,11 +111,11 @@ public class ProofReadingTests(ApiFixture api)
     [Fact]
     public async Task Validators_refuse_lines_without_check_or_name_and_check_0()
     {
-        var noCheck = await Client.Post("api/ProofReading/0", new { Id = 1, Nazov = "Cukor", Barcode = "1" });
+        var noCheck = await Client.PostAsJsonAsync("api/ProofReading/0", new { Id = 1, Nazov = "Cukor", Barcode = "1" });
         Assert.Contains("ProofId is required!", await noCheck.Content.ReadAsStringAsync());
-        var noName = await Client.Post("api/ProofReading/1", new { ProofId = 1, Id = 1, Barcode = "1" });
+        var noName = await Client.PostAsJsonAsync("api/ProofReading/1", new { ProofId = 1, Id = 1, Barcode = "1" });
         Assert.Contains("Nazov is required!", await noName.Content.ReadAsStringAsync());
-        var unnamedItem = await Client.Post("api/ProofReading", new { WareHouseName = "A", Items = new[] { new { Id = 1, Barcode = "1" } } });
+        var unnamedItem = await Client.PostAsJsonAsync("api/ProofReading", new { WareHouseName = "A", Items = new[] { new { Id = 1, Barcode = "1" } } });
         Assert.Contains("product Name is required!", await unnamedItem.Content.ReadAsStringAsync());
         Assert.Contains("ProofId is required!", await (await Client.DeleteAsync("api/ProofReading/0")).Content.ReadAsStringAsync());
     }

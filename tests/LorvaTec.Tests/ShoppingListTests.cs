@@ -20,7 +20,7 @@ public class ShoppingListTests(ApiFixture api)
 
     private async Task<int> NewList(string byUser, params object[] lines)
     {
-        var response = await Client.Post("api/ShoppingList", new { ByUser = byUser, Suma = 1, ShoppingLists = lines });
+        var response = await Client.PostAsJsonAsync("api/ShoppingList", new { ByUser = byUser, Suma = 1, ShoppingLists = lines });
         var text = await response.Content.ReadAsStringAsync();
         Assert.True(text.StartsWith("OK "), text);
         return int.Parse(text[3..]);
@@ -44,11 +44,11 @@ public class ShoppingListTests(ApiFixture api)
     {
         var user = User();
         var id = await NewList(user, Line(1, "Pivo", 1.5m, 2));
-        var added = await Client.Post($"api/ShoppingList/{id}", new { DocumentId = id, Id = 2, ProductName = "Vino", PriceAfterDiscount = 6m, Quantity = 1.5f, ByUser = user, DateCreate = DateTime.Now });
+        var added = await Client.PostAsJsonAsync($"api/ShoppingList/{id}", new { DocumentId = id, Id = 2, ProductName = "Vino", PriceAfterDiscount = 6m, Quantity = 1.5f, ByUser = user, DateCreate = DateTime.Now });
         Assert.Equal("OK", await added.Content.ReadAsStringAsync());
         Assert.Equal(12m, Suma(id));
 
-        var started = await Client.Post("api/ShoppingList/0", new { DocumentId = 0, Id = 1, ProductName = "Voda", PriceAfterDiscount = 0.5m, Quantity = 6, ByUser = user, DateCreate = DateTime.Now });
+        var started = await Client.PostAsJsonAsync("api/ShoppingList/0", new { DocumentId = 0, Id = 1, ProductName = "Voda", PriceAfterDiscount = 0.5m, Quantity = 6, ByUser = user, DateCreate = DateTime.Now });
         var text = await started.Content.ReadAsStringAsync();
         Assert.StartsWith("OK ", text);
         Assert.Equal(3m, Suma(int.Parse(text[3..])));
@@ -59,7 +59,7 @@ public class ShoppingListTests(ApiFixture api)
     {
         var user = User();
         var id = await NewList(user, Line(1, "Pivo", 1.5m, 2));
-        var response = await Client.Put("api/ShoppingList", new { DocumentId = id, ByUser = user, ShoppingLists = new[] { Line(1, "Rum", 10m, 1), Line(2, "Cola", 2m, 3) } });
+        var response = await Client.PutAsJsonAsync("api/ShoppingList", new { DocumentId = id, ByUser = user, ShoppingLists = new[] { Line(1, "Rum", 10m, 1), Line(2, "Cola", 2m, 3) } });
         Assert.Equal("OK", await response.Content.ReadAsStringAsync());
         Assert.Equal(16m, Suma(id));
         var lines = await Client.GetFromJsonAsync<JsonArray>("api/ShoppingList/id?id=" + id);
@@ -70,7 +70,7 @@ public class ShoppingListTests(ApiFixture api)
     public async Task J34_J36_delivery_note_pdf_with_net_prices_marks_printed_and_takes_stock()
     {
         var barcode = "77" + DateTime.Now.Ticks.ToString()[^11..];
-        Assert.Equal(HttpStatusCode.OK, (await Client.Post("api/Sklads", new { Nazov = "Kava", Barcode = barcode, Cena = 12m, Mnozstvo = 10 })).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("api/Sklads", new { Nazov = "Kava", Barcode = barcode, Cena = 12m, Mnozstvo = 10 })).StatusCode);
         var id = await NewList(User(), Line(1, "Kava", 12m, 3, barcode));
         var unprinted = await Client.GetFromJsonAsync<JsonArray>("api/ShoppingList?Printed=false");
         Assert.Contains(unprinted, s => (int)s["documentId"] == id);
@@ -129,9 +129,9 @@ public class ShoppingListTests(ApiFixture api)
     [Fact]
     public async Task Validators_refuse_zero_total_nameless_line_and_document_0()
     {
-        var zero = await Client.Post("api/ShoppingList", new { ByUser = "T1", Suma = 0, ShoppingLists = new object[0] });
+        var zero = await Client.PostAsJsonAsync("api/ShoppingList", new { ByUser = "T1", Suma = 0, ShoppingLists = new object[0] });
         Assert.Contains("Suma Must not equal to Zero", await zero.Content.ReadAsStringAsync());
-        var nameless = await Client.Post("api/ShoppingList/5", new { DocumentId = 5, PriceAfterDiscount = 1m, Quantity = 1, ByUser = "T1" });
+        var nameless = await Client.PostAsJsonAsync("api/ShoppingList/5", new { DocumentId = 5, PriceAfterDiscount = 1m, Quantity = 1, ByUser = "T1" });
         Assert.Contains("ProductName is required!", await nameless.Content.ReadAsStringAsync());
         Assert.Contains("Document Id is required and not equals to Zero", await (await Client.DeleteAsync("api/ShoppingList/0")).Content.ReadAsStringAsync());
         Assert.Contains("Document id is required!", await (await Client.GetAsync("api/ShoppingList/id?id=0")).Content.ReadAsStringAsync());

@@ -21,7 +21,7 @@ public class SkladsTests(ApiFixture api)
         var barcode = (string)product["Barcode"] ?? NewBarcode();
         product["Barcode"] = barcode;
         product["Nazov"] ??= "Product " + barcode;
-        var response = await Client.Post("api/Sklads", product);
+        var response = await Client.PostAsJsonAsync("api/Sklads", product);
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         return barcode;
     }
@@ -40,11 +40,11 @@ public class SkladsTests(ApiFixture api)
         Assert.Equal(1, api.Scalar<int>("Sklad", "select count(*) from history where barcode=@barcode and WarningAt=0", new { barcode }));
         Assert.Equal(12f, api.Scalar<float>("Sklad", "select LastInstallQty from Sklad where Barcode=@barcode", new { barcode }));
 
-        var taken = await Client.Post("api/Sklads", new { Nazov = "Again", Barcode = barcode, Cena = 1m });
+        var taken = await Client.PostAsJsonAsync("api/Sklads", new { Nazov = "Again", Barcode = barcode, Cena = 1m });
         Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
         Assert.Contains(barcode + " is already exist!", await taken.Content.ReadAsStringAsync());
 
-        var unnamed = await Client.Post("api/Sklads", new { Barcode = NewBarcode(), Cena = 1m });
+        var unnamed = await Client.PostAsJsonAsync("api/Sklads", new { Barcode = NewBarcode(), Cena = 1m });
         Assert.Equal(HttpStatusCode.BadRequest, unnamed.StatusCode);
         Assert.Contains("Produce name is required!", await unnamed.Content.ReadAsStringAsync());
     }
@@ -61,7 +61,7 @@ public class SkladsTests(ApiFixture api)
 
         var unknown = await Client.GetAsync("api/Sklads/0000000000000");
         Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
-        Assert.Equal("0000000000000 is not found!", (string)(await unknown.Read<JsonObject>())["nazov"]);
+        Assert.Equal("0000000000000 is not found!", (string)(await unknown.Content.ReadFromJsonAsync<JsonObject>())["nazov"]);
     }
 
     [Fact]
@@ -77,7 +77,7 @@ public class SkladsTests(ApiFixture api)
     {
         var barcode = await Create(new { Cena = 2m, Mnozstvo = 10 });
         api.Sql("Sklad", "update Sklad set InstallDate=@old where Barcode=@barcode", new { old = DateTime.Today.AddYears(-1), barcode });
-        var result = await Client.Put("api/Sklads", new { Nazov = "Renamed", Barcode = barcode, Cena = 2.5m, PovCena = 3m, Mnozstvo = 5 });
+        var result = await Client.PutAsJsonAsync("api/Sklads", new { Nazov = "Renamed", Barcode = barcode, Cena = 2.5m, PovCena = 3m, Mnozstvo = 5 });
         Assert.Equal("1", await result.Content.ReadAsStringAsync());
         var product = await Get(barcode);
         Assert.Equal("Renamed", (string)product["nazov"]);
@@ -110,8 +110,8 @@ public class SkladsTests(ApiFixture api)
         var barcode = await Create(new { Cena = 1m, Mnozstvo = 10 });
         var first = DateTime.Today.AddDays(20);
         var second = DateTime.Today.AddDays(40);
-        Assert.Equal("OK", await (await Client.Put("api/Sklads/newarrival", new { Barcode = barcode, Quantity = 5, ExpiryDate = first })).Content.ReadAsStringAsync());
-        Assert.Equal("OK", await (await Client.Put("api/Sklads/newarrival", new { Barcode = barcode, Quantity = 2, ExpiryDate = second })).Content.ReadAsStringAsync());
+        Assert.Equal("OK", await (await Client.PutAsJsonAsync("api/Sklads/newarrival", new { Barcode = barcode, Quantity = 5, ExpiryDate = first })).Content.ReadAsStringAsync());
+        Assert.Equal("OK", await (await Client.PutAsJsonAsync("api/Sklads/newarrival", new { Barcode = barcode, Quantity = 2, ExpiryDate = second })).Content.ReadAsStringAsync());
         var product = await Get(barcode);
         Assert.Equal(17f, (float)product["surplus"]);
         Assert.Equal(17f, (float)product["mnozstvo"]);
@@ -125,8 +125,8 @@ public class SkladsTests(ApiFixture api)
         var soon = await Create(new { Cena = 1m, Mnozstvo = 5 });
         var later = await Create(new { Cena = 1m, Mnozstvo = 5 });
         var dates = $"{DateTime.Today.AddDays(60):yyyy-MM-dd}|{DateTime.Today.AddDays(3):yyyy-MM-dd}";
-        Assert.Equal("OK", await (await Client.Put("api/Sklads/expiry", new { Barcode = soon, ExpiryDate = dates })).Content.ReadAsStringAsync());
-        await Client.Put("api/Sklads/expiry", new { Barcode = later, ExpiryDate = $"{DateTime.Today.AddDays(20):yyyy-MM-dd}" });
+        Assert.Equal("OK", await (await Client.PutAsJsonAsync("api/Sklads/expiry", new { Barcode = soon, ExpiryDate = dates })).Content.ReadAsStringAsync());
+        await Client.PutAsJsonAsync("api/Sklads/expiry", new { Barcode = later, ExpiryDate = $"{DateTime.Today.AddDays(20):yyyy-MM-dd}" });
         Assert.Equal(dates, (string)(await Get(soon))["expiryDate"]);
 
         var week = await Client.GetFromJsonAsync<JsonArray>("api/Sklads/ExpiredDate/7");
@@ -140,12 +140,12 @@ public class SkladsTests(ApiFixture api)
     public async Task J12_J13_shelf_amount_adds_or_overwrites_and_lists_shelves_to_refill()
     {
         var barcode = await Create(new { Cena = 1m });
-        await Client.Put("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 3, OverWrite = false });
-        await Client.Put("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 4, OverWrite = false });
+        await Client.PutAsJsonAsync("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 3, OverWrite = false });
+        await Client.PutAsJsonAsync("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 4, OverWrite = false });
         Assert.Equal(7f, (float)(await Get(barcode))["shelves"]);
         Assert.DoesNotContain(await Client.GetFromJsonAsync<JsonArray>("api/Sklads/Shelves/5"), p => (string)p["barcode"] == barcode);
 
-        await Client.Put("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 2, OverWrite = true });
+        await Client.PutAsJsonAsync("api/Sklads/OnShelf", new { Barcode = barcode, AmountAddtoShelf = 2, OverWrite = true });
         Assert.Equal(2f, (float)(await Get(barcode))["shelves"]);
         Assert.Contains(await Client.GetFromJsonAsync<JsonArray>("api/Sklads/Shelves/5"), p => (string)p["barcode"] == barcode);
     }
@@ -154,7 +154,7 @@ public class SkladsTests(ApiFixture api)
     public async Task J14_warehouse_options_store_dozen_and_box()
     {
         var barcode = await Create(new { Cena = 1m });
-        Assert.Equal("1", await (await Client.Put("api/Sklads/warehouse", new { Barcode = barcode, Dozen = 12, Box = 48 })).Content.ReadAsStringAsync());
+        Assert.Equal("1", await (await Client.PutAsJsonAsync("api/Sklads/warehouse", new { Barcode = barcode, Dozen = 12, Box = 48 })).Content.ReadAsStringAsync());
         var product = await Get(barcode);
         Assert.Equal(12, (int)product["dozen"]);
         Assert.Equal(48, (int)product["box"]);
@@ -165,7 +165,7 @@ public class SkladsTests(ApiFixture api)
     {
         var barcode = await Create(new { Cena = 1m, Picture = Png });
         var old = api.Scalar<string>("Sklad", "select Picture from Sklad where Barcode=@barcode", new { barcode });
-        Assert.Equal("1", await (await Client.Put("api/Sklads/Photo", new { Barcode = barcode, Picture = Png })).Content.ReadAsStringAsync());
+        Assert.Equal("1", await (await Client.PutAsJsonAsync("api/Sklads/Photo", new { Barcode = barcode, Picture = Png })).Content.ReadAsStringAsync());
         var current = api.Scalar<string>("Sklad", "select Picture from Sklad where Barcode=@barcode", new { barcode });
         Assert.NotEqual(old, current);
         Assert.False(File.Exists(Path.Combine(api.WebRoot, "Images", old)));
@@ -179,7 +179,7 @@ public class SkladsTests(ApiFixture api)
     {
         var first = await Create(new { Cena = 1m, Mnozstvo = 10 });
         var second = await Create(new { Cena = 1m, Mnozstvo = 3 });
-        var response = await Client.Put("api/Sklads/Allocate", new { Allocates = new[] { new { Barcode = first, Quantity = 4 }, new { Barcode = second, Quantity = 5 } } });
+        var response = await Client.PutAsJsonAsync("api/Sklads/Allocate", new { Allocates = new[] { new { Barcode = first, Quantity = 4 }, new { Barcode = second, Quantity = 5 } } });
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         Assert.Equal(6f, (float)(await Get(first))["surplus"]);
         Assert.Equal(-2f, (float)(await Get(second))["surplus"]);
@@ -246,9 +246,9 @@ public class SkladsTests(ApiFixture api)
         Assert.Equal(22, codes.Count);
         Assert.Equal("...", (string)codes[21]["code"]);
 
-        var byCode = await Client.Post("api/Sklads/codes", prefix + "-05");
-        Assert.Equal(prefix + "-05", (string)(await byCode.Read<JsonArray>())[0]["kod"]);
-        Assert.Equal(HttpStatusCode.NotFound, (await Client.Post("api/Sklads/codes", "no-such-code")).StatusCode);
+        var byCode = await Client.PostAsJsonAsync("api/Sklads/codes", prefix + "-05");
+        Assert.Equal(prefix + "-05", (string)(await byCode.Content.ReadFromJsonAsync<JsonArray>())[0]["kod"]);
+        Assert.Equal(HttpStatusCode.NotFound, (await Client.PostAsJsonAsync("api/Sklads/codes", "no-such-code")).StatusCode);
     }
 
     [Fact]
@@ -299,10 +299,10 @@ public class SkladsTests(ApiFixture api)
     public async Task J30_advanced_query_gives_rows_as_json_and_404_without_rows()
     {
         var barcode = await Create(new { Nazov = "Query me", Cena = 3.5m });
-        var rows = await Client.Post("api/Sklads/Query", new { Sql = $"select Nazov, Barcode from Sklad where Barcode='{barcode}'", DatabaseName = "Sklad" });
+        var rows = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = $"select Nazov, Barcode from Sklad where Barcode='{barcode}'", DatabaseName = "Sklad" });
         Assert.Equal($"[{{\"Nazov\":\"Query me\",\"Barcode\":\"{barcode}\"}}]", await rows.Content.ReadAsStringAsync());
 
-        var none = await Client.Post("api/Sklads/Query", new { Sql = "select Nazov from Sklad where 1=0", DatabaseName = "Sklad" });
+        var none = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = "select Nazov from Sklad where 1=0", DatabaseName = "Sklad" });
         Assert.Equal(HttpStatusCode.NotFound, none.StatusCode);
     }
 }
