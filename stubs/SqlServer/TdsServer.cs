@@ -364,7 +364,8 @@ namespace SqlServerStandIn
                 response.Done(done, (ushort)(counts ? 0x11 : 0x01), 0xC3, counts ? reader.RecordsAffected : 0);
                 return;
             }
-            var declared = Enumerable.Range(0, reader.FieldCount).Select(i => DeclaredType(reader, i)).ToArray();
+            var schema = new Lazy<System.Data.DataTable>(reader.GetSchemaTable);
+            var declared = Enumerable.Range(0, reader.FieldCount).Select(i => DeclaredType(reader, i, schema)).ToArray();
             var rows = new List<object[]>();
             while (reader.Read())
             {
@@ -388,11 +389,13 @@ namespace SqlServerStandIn
             _ => value
         };
 
-        private static ColumnKind? DeclaredType(SqliteDataReader reader, int ordinal)
+        private static ColumnKind? DeclaredType(SqliteDataReader reader, int ordinal, Lazy<System.Data.DataTable> schema)
         {
             string name;
             try { name = reader.GetDataTypeName(ordinal); }
             catch (Exception) { return null; }
+            // SQLite reports a column declared "real" as "REAL", as it does a float value with no declared type.
+            if (name == "REAL" && schema.Value.Rows[ordinal]["IsExpression"] is false) return ColumnKind.Real;
             if (name is "INTEGER" or "REAL" or "TEXT" or "BLOB") return null;
             return name.ToLowerInvariant() switch
             {

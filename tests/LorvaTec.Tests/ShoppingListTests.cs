@@ -94,9 +94,11 @@ public class ShoppingListTests(ApiFixture api)
     {
         var table = "N" + Guid.NewGuid().ToString("N")[..6];
         var id = await NewList(table + "_anna", Line(1, "Pivo", 1m, 1));
+        var other = await NewList(table + "0_x", Line(1, "Pivo", 1m, 1));
         var response = await Client.PutAsync($"api/ShoppingList/NickName?OldTableId={table}&NewTableId=X{table}", null);
         Assert.Equal("true", await response.Content.ReadAsStringAsync());
         Assert.Equal($"X{table}_anna", api.Scalar<string>("Shop", "select ByUser from ShoppingListSummary where DocumentId=@id", new { id }));
+        Assert.Equal($"{table}0_x", api.Scalar<string>("Shop", "select ByUser from ShoppingListSummary where DocumentId=@other", new { other }));
     }
 
     [Fact]

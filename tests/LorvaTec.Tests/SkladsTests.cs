@@ -298,9 +298,9 @@ public class SkladsTests(ApiFixture api)
     [Fact]
     public async Task J30_advanced_query_gives_rows_as_json_and_404_without_rows()
     {
-        var barcode = await Create(new { Nazov = "Query me", Cena = 3.5m });
-        var rows = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = $"select Nazov, Barcode from Sklad where Barcode='{barcode}'", DatabaseName = "Sklad" });
-        Assert.Equal($"[{{\"Nazov\":\"Query me\",\"Barcode\":\"{barcode}\"}}]", await rows.Content.ReadAsStringAsync());
+        var barcode = await Create(new { Nazov = "Query me", Cena = 3.5m, Mnozstvo = 31 });
+        var rows = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = $"select Nazov, Mnozstvo, Barcode from Sklad where Barcode='{barcode}'", DatabaseName = "Sklad" });
+        Assert.Equal($"[{{\"Nazov\":\"Query me\",\"Mnozstvo\":31,\"Barcode\":\"{barcode}\"}}]", await rows.Content.ReadAsStringAsync());
 
         var none = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = "select Nazov from Sklad where 1=0", DatabaseName = "Sklad" });
         Assert.Equal(HttpStatusCode.NotFound, none.StatusCode);

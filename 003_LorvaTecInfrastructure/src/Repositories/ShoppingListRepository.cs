@@ -449,9 +449,9 @@ namespace LorvaTec.Infrastructure.Repositories
             using (var connection = new SqlConnection(string.Format(configuration.GetConnectionString("Shop"), Username, Password)))
             {
                 var sql = "Select distinct ByUser from [ShoppingListSummary] where byuser like @Pattern;";
-                // In LIKE, "_" matches any single character, so labels like "T1xanna" also match,
-                // and any "%" or "_" inside OldTableId acts as a wildcard too.
-                var results = await connection.QueryAsync<string> (sql, new { Pattern = OldTableId + "_%" });
+                // In LIKE, "_" and "%" are wildcards, so only labels that begin with OldTableId + "_" are kept.
+                var results = (await connection.QueryAsync<string> (sql, new { Pattern = OldTableId + "_%" }))
+                    .Where(result => result.StartsWith(OldTableId + "_", StringComparison.OrdinalIgnoreCase));
                 if (results.Count() > 0)
                 {
                     sql = "update [ShoppingListSummary] set byuser=@NewTable where byuser=@OldTableId";
