@@ -13,27 +13,9 @@ using System.Xml.Linq;
 
 namespace Microsoft.Reporting.NETCore
 {
-    public class ReportDataSource
-    {
-        public ReportDataSource(string name, object value)
-        {
-            Name = name;
-            Value = value;
-        }
-        public string Name { get; }
-        public object Value { get; }
-    }
+    public record ReportDataSource(string Name, object Value);
 
-    public class ReportParameter
-    {
-        public ReportParameter(string name, string value)
-        {
-            Name = name;
-            Value = value;
-        }
-        public string Name { get; }
-        public string Value { get; }
-    }
+    public record ReportParameter(string Name, string Value);
 
     public class LocalReport
     {

@@ -394,22 +394,16 @@ namespace SqlServerStandIn
             string name;
             try { name = reader.GetDataTypeName(ordinal); }
             catch (Exception) { return null; }
-            // SQLite reports a column declared "real" as "REAL", as it does a float value with no declared type.
-            if (name == "REAL" && schema.Value.Rows[ordinal]["IsExpression"] is false) return ColumnKind.Real;
-            if (name is "INTEGER" or "REAL" or "TEXT" or "BLOB") return null;
             return name.ToLowerInvariant() switch
             {
-                "int" or "integer" => ColumnKind.Int,
-                "bigint" => ColumnKind.BigInt,
-                "smallint" => ColumnKind.SmallInt,
+                "int" => ColumnKind.Int,
                 "tinyint" => ColumnKind.TinyInt,
                 "bit" => ColumnKind.Bit,
-                "real" => ColumnKind.Real,
-                "float" => ColumnKind.Float,
-                "decimal" or "numeric" or "money" or "num" => ColumnKind.Decimal,
+                // SQLite names a column declared "real" and a float value with no declared type alike.
+                "real" when schema.Value.Rows[ordinal]["IsExpression"] is false => ColumnKind.Real,
+                "decimal" or "num" => ColumnKind.Decimal,
                 "datetime" => ColumnKind.DateTime,
-                "nvarchar" or "varchar" or "text" => ColumnKind.NVarChar,
-                "varbinary" => ColumnKind.VarBinary,
+                "nvarchar" or "varchar" => ColumnKind.NVarChar,
                 _ => null
             };
         }
@@ -424,5 +418,5 @@ namespace SqlServerStandIn
         }
     }
 
-    internal enum ColumnKind { Int, BigInt, SmallInt, TinyInt, Bit, Real, Float, Decimal, DateTime, NVarChar, VarBinary }
+    internal enum ColumnKind { Int, BigInt, TinyInt, Bit, Real, Float, Decimal, DateTime, NVarChar, VarBinary }
 }

@@ -187,7 +187,6 @@ namespace SqlServerStandIn
                 {
                     case ColumnKind.Int: Byte(0x26); Byte(4); break;
                     case ColumnKind.BigInt: Byte(0x26); Byte(8); break;
-                    case ColumnKind.SmallInt: Byte(0x26); Byte(2); break;
                     case ColumnKind.TinyInt: Byte(0x26); Byte(1); break;
                     case ColumnKind.Bit: Byte(0x68); Byte(1); break;
                     case ColumnKind.Real: Byte(0x6D); Byte(4); break;
@@ -225,7 +224,6 @@ namespace SqlServerStandIn
                 {
                     case ColumnKind.Int: Byte(4); Int32((int)ToLong(value)); break;
                     case ColumnKind.BigInt: Byte(8); Bytes(BitConverter.GetBytes(ToLong(value))); break;
-                    case ColumnKind.SmallInt: Byte(2); Bytes(BitConverter.GetBytes((short)ToLong(value))); break;
                     case ColumnKind.TinyInt: Byte(1); Byte((byte)ToLong(value)); break;
                     case ColumnKind.Bit: Byte(1); Byte(ToBool(value) ? (byte)1 : (byte)0); break;
                     case ColumnKind.Real: Byte(4); Bytes(BitConverter.GetBytes(Convert.ToSingle(value, CultureInfo.InvariantCulture))); break;
