@@ -71,7 +71,8 @@ public class ShoppingListTests(ApiFixture api)
     {
         var barcode = "77" + DateTime.Now.Ticks.ToString()[^11..];
         Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("api/Sklads", new { Nazov = "Kava", Barcode = barcode, Cena = 12m, Mnozstvo = 10 })).StatusCode);
-        var id = await NewList(User(), Line(1, "Kava", 12m, 3, barcode));
+        var discounted = new { Id = 2, ProductName = "Caj", PriceBeforeDiscount = 12m, PriceAfterDiscount = 9.6m, PriceOriginal = 12m, Barcode = barcode, Quantity = 1f, DateCreate = DateTime.Now };
+        var id = await NewList(User(), Line(1, "Kava", 12m, 3, barcode), discounted);
         var unprinted = await Client.GetFromJsonAsync<JsonArray>("api/ShoppingList?Printed=false");
         Assert.Contains(unprinted, s => (int)s["documentId"] == id);
 
@@ -81,12 +82,18 @@ public class ShoppingListTests(ApiFixture api)
         Assert.StartsWith("%PDF", text);
         Assert.Contains("cenapozlava=10.00", text);
         Assert.Contains("DodaciListID: " + id, text);
+        Assert.Contains("cenapozlava=8.00", text);
+        Assert.Contains("rabat=20 ", text);
 
         var printed = await Client.GetFromJsonAsync<JsonArray>("api/ShoppingList?Printed=true");
         Assert.Contains(printed, s => (int)s["documentId"] == id);
         Assert.DoesNotContain(await Client.GetFromJsonAsync<JsonArray>("api/ShoppingList?Printed=false"), s => (int)s["documentId"] == id);
-        Assert.Equal(7f, api.Scalar<float>("Sklad", "select Surplus from Sklad where Barcode=@barcode", new { barcode }));
+        Assert.Equal(6f, api.Scalar<float>("Sklad", "select Surplus from Sklad where Barcode=@barcode", new { barcode }));
         Assert.NotEmpty(Directory.GetFiles(Path.Combine(api.Data, "pdf"), "*.pdf"));
+
+        var again = await Client.GetAsync("api/ShoppingList/pdf?id=" + id);
+        Assert.Equal("application/pdf", again.Content.Headers.ContentType.MediaType);
+        Assert.Equal(HttpStatusCode.NotFound, (await Client.GetAsync("api/ShoppingList/pdf?id=999999")).StatusCode);
     }
 
     [Fact]
@@ -109,6 +116,9 @@ public class ShoppingListTests(ApiFixture api)
         Assert.Equal(4m, Suma(id));
         await Client.DeleteAsync($"api/ShoppingList/{id}/2");
         Assert.Equal(0, api.Scalar<int>("Shop", "select count(*) from ShoppingListSummary where DocumentId=@id", new { id }));
+        var free = await NewList(User(), Line(1, "Voda", 0m, 1), Line(2, "Syr", 4m, 1));
+        await Client.DeleteAsync($"api/ShoppingList/{free}/2");
+        Assert.Equal(1, api.Scalar<int>("Shop", "select count(*) from ShoppingListSummary where DocumentId=@free", new { free }));
 
         var other = await NewList(User(), Line(1, "Pivo", 1.5m, 2));
         Assert.Equal("OK", await (await Client.DeleteAsync($"api/ShoppingList/{other}")).Content.ReadAsStringAsync());

@@ -301,6 +301,9 @@ public class SkladsTests(ApiFixture api)
         var barcode = await Create(new { Nazov = "Query me", Cena = 3.5m, Mnozstvo = 31 });
         var rows = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = $"select Nazov, Mnozstvo, Barcode from Sklad where Barcode='{barcode}'", DatabaseName = "Sklad" });
         Assert.Equal($"[{{\"Nazov\":\"Query me\",\"Mnozstvo\":31,\"Barcode\":\"{barcode}\"}}]", await rows.Content.ReadAsStringAsync());
+        var quoted = await Create(new { Nazov = "Say \"hi\" \\ bye", Cena = 1m });
+        var parsed = await (await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = $"select Nazov, Barcode from Sklad where Barcode='{quoted}'", DatabaseName = "Sklad" })).Content.ReadAsStringAsync();
+        Assert.Equal("Say \"hi\" \\ bye", (string)JsonNode.Parse(parsed)[0]["Nazov"]);
 
         var none = await Client.PostAsJsonAsync("api/Sklads/Query", new { Sql = "select Nazov from Sklad where 1=0", DatabaseName = "Sklad" });
         Assert.Equal(HttpStatusCode.NotFound, none.StatusCode);

@@ -45,8 +45,8 @@ namespace LorvaTec.Api.Controllers
         public async Task<IActionResult> GetPDfReport(int id)
         { 
             var results = await Mediator.Send(new GetOneShoppingListCommand() { DocumentId = id });
-            // All summaries are fetched only to find the one for this document.
-            var queries = await Mediator.Send(new GetAllSummariesCommand());
+            // Unprinted and printed summaries are fetched only to find the one for this document.
+            var queries = (await Mediator.Send(new GetAllSummariesCommand())).Concat(await Mediator.Send(new GetAllSummariesCommand() { OnlyPrinted = true }));
             var dataSource = new DataTable();
             dataSource.Columns.Add("barcode", System.Type.GetType("System.String"));
             dataSource.Columns.Add("cenapozlava", System.Type.GetType("System.Decimal"));
@@ -79,9 +79,8 @@ namespace LorvaTec.Api.Controllers
                 // the whole quantity: (10.00 - 8.00) * 3 = 6.00.
                 var discount = (shops.PriceBeforeDiscount - shops.PriceAfterDiscount)* (decimal)shops.Quantity; 
                 var Suma = shops.PriceAfterDiscount * (decimal)shops.Quantity;
-                // PriceOriginal is not divided by the VAT factor, so this stays on whatever basis
-                // the original price is stored in, while Suma is net.
-                var OriginalPriceWithoutVat = shops.PriceOriginal * (decimal)shops.Quantity;
+                // PriceOriginal is made net the same way, so it compares with the net Suma.
+                var OriginalPriceWithoutVat = shops.PriceOriginal / (100 + Convert.ToDecimal(configuration["Pdf:VatRate"])) * 100 * (decimal)shops.Quantity;
                 var dataRow = dataSource.NewRow();
 
                 dataRow["barcode"] = shops.Barcode;
@@ -104,15 +103,15 @@ namespace LorvaTec.Api.Controllers
                 dataRow["QuantityConvert"] = "";
                 try
                 {
-                    // The ratio is a decimal fraction stored into a byte column, so the value is
-                    // converted when the row is set; a zero original total yields 0 rather than a
+                    // The discount is a whole percent stored into a byte column, so the value is
+                    // rounded when the row is set; a zero original total yields 0 rather than a
                     // division by zero.
-                    dataRow["rabat"] = (OriginalPriceWithoutVat != 0) ? (OriginalPriceWithoutVat-Suma) / OriginalPriceWithoutVat : 0 ;
-                } catch (Exception ex)
+                    dataRow["rabat"] = (OriginalPriceWithoutVat != 0) ? (OriginalPriceWithoutVat-Suma) / OriginalPriceWithoutVat * 100 : 0 ;
+                } catch (Exception)
                 {
-                    // Any failure while setting the ratio, such as a value the byte column cannot
-                    // hold, falls back to 100 instead of aborting the report.
-                    dataRow["rabat"] = 100 ;
+                    // A value the byte column cannot hold, such as a sale above the original
+                    // price, falls back to no discount instead of aborting the report.
+                    dataRow["rabat"] = 0 ;
                 }
              
                 dataRow["statu"] = "";
@@ -121,16 +120,16 @@ namespace LorvaTec.Api.Controllers
                
                 dataSource.Rows.Add(dataRow);
             }
-            // Summary is null when the document is not among the summaries; Summary.ByUser below
-            // would then throw.
+            // A document that is not among the summaries is not found, and nothing is marked.
             var Summary = queries.Where(x=> x.DocumentId == id).FirstOrDefault(); 
+            if (Summary == null)
+                return NotFound();
 
             // The document is marked as printed before any PDF is rendered; if rendering fails
             // afterwards, the mark stays.
             string v = await Mediator.Send(new MarkAsPrintedCommand() { DocumentId=id});
 
-            // Only an "OK"-prefixed answer produces a PDF; any other answer returns null, which
-            // ASP.NET Core sends as an empty response.
+            // Only an "OK"-prefixed answer produces a PDF; any other answer is a bad request.
             if (v.StartsWith("OK"))
             {
                  // Pdf:Inventory must hold "true" or "false"; bool.Parse throws on a missing or
@@ -211,7 +210,7 @@ namespace LorvaTec.Api.Controllers
                 
                 return new FileStreamResult(stream, fileName) { FileDownloadName = "FileasStream.pdf" };
             }
-            return null;
+            return BadRequest(v);
         }
 
         [HttpPost()]

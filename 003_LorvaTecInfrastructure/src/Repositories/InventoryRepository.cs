@@ -172,17 +172,20 @@ namespace LorvaTec.Infrastructure.Repositories
                 }
                 using (SqlConnection connection = new SqlConnection(string.Format(configuration.GetConnectionString("DefalutConnection"), Username, Password)))
                 {
-                    var items = await connection.QueryAsync<Inventory>($"select * from inventuraList");
-                    foreach (var item in items)
-                        item.Byuser = "未盘点";
-                    Result.AddRange(items);
+                    // Before the first scan there is no inventuraList, so only the counted rows are returned.
+                    if ((await connection.QueryAsync("SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'inventuraList';")).Any())
+                    {
+                        var items = await connection.QueryAsync<Inventory>($"select * from inventuraList");
+                        foreach (var item in items)
+                            item.Byuser = "未盘点";
+                        Result.AddRange(items);
+                    }
                 }
                 return Result;
             }
             catch (System.Exception)
             {
-                // Any failure, including a missing inventuraList before the first scan, gives null
-                // rather than a partial list.
+                // Any failure gives null rather than a partial list.
                 return null;
             }
         }
@@ -200,9 +203,9 @@ namespace LorvaTec.Infrastructure.Repositories
                     return result>0?"OK":"0 Records deleted";
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                return null;
+                return ex.Message;
             }
         }
     }

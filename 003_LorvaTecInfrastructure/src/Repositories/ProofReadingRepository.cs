@@ -268,7 +268,7 @@ namespace LorvaTec.Infrastructure.Repositories
         public async Task<ProofSummaryDto> GetOne(int ProofId)
         {
             var all = await GetAll(ProofId);
-            var result = all.Where(p => p.ProofId == ProofId).FirstOrDefault();
+            var result = all?.Where(p => p.ProofId == ProofId).FirstOrDefault();
             if (result != null)
             {
                 result.Items = new List<ProofReading>();

@@ -328,6 +328,8 @@ namespace LorvaTec.Infrastructure.Repositories
                 connection.Open();
                 List<ShoppingList> shoppingLists = new List<ShoppingList> { shoppingList };
                 string InsertResult = await InsertShopList(shoppingLists, connection);
+                if (!InsertResult.Equals("OK"))
+                    return InsertResult;
                 var sql ="select Suma from ShoppingListSummary where DocumentId=@DocumentId";
                 // The running total is read, raised by this item's price times quantity and
                 // written back, rather than summed again from all items. A missing header reads as
@@ -414,10 +416,9 @@ namespace LorvaTec.Infrastructure.Repositories
                             sql = "select Suma from ShoppingListSummary where DocumentId=@DocumentId";
                             decimal sumDocument = await connection.ExecuteScalarAsync<decimal>(sql, new { DocumentId = documentId });
                             sumDocument -= Spolu;
-                            // A total of exactly zero is taken to mean the list is empty, so the
-                            // header is deleted as well; items priced at zero can make this happen
-                            // while other items remain.
-                            if (sumDocument == 0)
+                            // The header is deleted as well only when no items remain; items
+                            // priced at zero can bring the total to zero while others remain.
+                            if (await connection.ExecuteScalarAsync<int>("select count(*) from ShoppingList where DocumentId=@DocumentId", new { DocumentId = documentId }) == 0)
                             {
                                 sql = $"delete from ShoppingListSummary where DocumentId=@DocumentId";
                                 await connection.ExecuteAsync(sql, new { DocumentId = documentId });

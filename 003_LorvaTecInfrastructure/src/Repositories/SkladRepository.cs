@@ -127,7 +127,7 @@ namespace LorvaTec.Infrastructure.Repositories
                     var image_data = Convert.FromBase64String(Picture);
 
                     // decode the bitmap
-                    var bitmap = SKBitmap.Decode(image_data);
+                    using var bitmap = SKBitmap.Decode(image_data);
                     var imageName = Guid.NewGuid().ToString("D") + ".jpg";
 
                     // 4. Encode the bitmap to a bitmap
@@ -579,7 +579,7 @@ namespace LorvaTec.Infrastructure.Repositories
                                             {
                                                 Nazov = reader["nazov"].ToString(),
                                                 Barcode = reader["barcode"].ToString(),
-                                                Cena = Convert.ToDecimal(reader["cena"]),
+                                                Cena = Convert.ToDecimal(reader["cena"] == DBNull.Value ? 0 : reader["cena"]),
                                                 Kod = reader["kod"].ToString(),
                                                 Surplus = Convert.ToSingle(reader["surplus"]),
                                                 ExpiryDate = ExpiryDate_String,
@@ -673,7 +673,7 @@ namespace LorvaTec.Infrastructure.Repositories
         {
             try
             {
-                string InstallDateRange = string.Format("InstallDate between '{0:yyyy/MM/dd}' and '{1:yyyy/MM/dd} 23:59:59.999'", System.DateTime.Today.AddMonths(-2), System.DateTime.Today);
+                string InstallDateRange = string.Format(CultureInfo.InvariantCulture, "InstallDate between '{0:yyyy/MM/dd}' and '{1:yyyy/MM/dd} 23:59:59.999'", System.DateTime.Today.AddMonths(-2), System.DateTime.Today);
                 List<WarningReport> res = new List<WarningReport>();
                 using (var connection = new SqlConnection(string.Format(configuration.GetConnectionString("DefalutConnection"), username, password)))
                 {
@@ -716,7 +716,7 @@ namespace LorvaTec.Infrastructure.Repositories
             {
                 Nazov = reader["nazov"].ToString(),
                 Barcode = reader["barcode"].ToString(),
-                Cena = Convert.ToDecimal(reader["cena"]),
+                Cena = Convert.ToDecimal(reader["cena"] == DBNull.Value ? 0 : reader["cena"]),
                 Kod = reader["kod"].ToString(),
                 Surplus = surplus,
                 Shelves = Shelves,
@@ -1137,7 +1137,7 @@ namespace LorvaTec.Infrastructure.Repositories
                                         //是否有自定义颜色或自定义图片
                                         food.Color = reader["Color"].ToString();
                                         food.ImageUrl = reader["ImageUrl"].ToString();
-                                        if (food.ImageUrl.Equals("LOGO.png"))
+                                        if (food.ImageUrl.Equals("LOGO.png") || !File.Exists(Path.Combine(ImagesFullPath, food.ImageUrl)))
                                         {
                                             break;
                                         }
@@ -1225,6 +1225,12 @@ namespace LorvaTec.Infrastructure.Repositories
             using (var connection =new SqlConnection(string.Format(configuration.GetConnectionString("DefalutConnection"), username, password)))
             {
                 string picName =await connection.QueryFirstAsync<string>(Sql,new {Barcode=barcode});
+                //save new
+                var newPicName = SavePicture(picture);
+                if (string.IsNullOrWhiteSpace(newPicName))
+                {
+                    return 0;
+                }
                 //delete old
                 if (!string.IsNullOrWhiteSpace(picName))
                 {
@@ -1234,12 +1240,6 @@ namespace LorvaTec.Infrastructure.Repositories
                         System.IO.File.Delete(oldPath);
                     }
                     catch (Exception) { }
-                }
-                //save new
-                var newPicName = SavePicture(picture);
-                if (string.IsNullOrWhiteSpace(newPicName))
-                {
-                    return 0;
                 }
                 Sql = "Update "+configuration["UseTable"]+" set Picture=@Picture where barcode=@Barcode;";
                 return await connection.ExecuteAsync(Sql, new {Picture=newPicName,barcode});

@@ -10,8 +10,8 @@ namespace LorvaTec.Application.ProofReadings.Validators
     {
         public GetDetailByBarcodeValidator()
         {
-            // Only null is rejected; an empty string still passes this rule.
-            RuleFor(t => t.barcode).NotNull().WithMessage("Barcode is required!");       
+            // Null and an empty string are both rejected.
+            RuleFor(t => t.barcode).NotEmpty().WithMessage("Barcode is required!");       
         }
     }
    
