@@ -46,7 +46,7 @@ namespace LorvaTec.Api.Controllers
         { 
             var results = await Mediator.Send(new GetOneShoppingListCommand() { DocumentId = id });
             // Unprinted and printed summaries are fetched only to find the one for this document.
-            var queries = (await Mediator.Send(new GetAllSummariesCommand())).Concat(await Mediator.Send(new GetAllSummariesCommand() { OnlyPrinted = true }));
+            var summaries = (await Mediator.Send(new GetAllSummariesCommand())).Concat(await Mediator.Send(new GetAllSummariesCommand() { OnlyPrinted = true }));
             var dataSource = new DataTable();
             dataSource.Columns.Add("barcode", System.Type.GetType("System.String"));
             dataSource.Columns.Add("cenapozlava", System.Type.GetType("System.Decimal"));
@@ -98,7 +98,7 @@ namespace LorvaTec.Api.Controllers
                 dataRow["mnozstvo"] = shops.Quantity;
                 dataRow["nazov"] = shops.ProductName;
                 dataRow["pcena"] = shops.PriceBeforeDiscount;
-                dataRow["Dan"] = (0);
+                dataRow["Dan"] = 0;
                 dataRow["postag"] = "";
                 dataRow["QuantityConvert"] = "";
                 try
@@ -121,16 +121,16 @@ namespace LorvaTec.Api.Controllers
                 dataSource.Rows.Add(dataRow);
             }
             // A document that is not among the summaries is not found, and nothing is marked.
-            var Summary = queries.Where(x=> x.DocumentId == id).FirstOrDefault(); 
+            var Summary = summaries.Where(x=> x.DocumentId == id).FirstOrDefault(); 
             if (Summary == null)
                 return NotFound();
 
             // The document is marked as printed before any PDF is rendered; if rendering fails
             // afterwards, the mark stays.
-            string v = await Mediator.Send(new MarkAsPrintedCommand() { DocumentId=id});
+            string markResult = await Mediator.Send(new MarkAsPrintedCommand() { DocumentId=id});
 
             // Only an "OK"-prefixed answer produces a PDF; any other answer is a bad request.
-            if (v.StartsWith("OK"))
+            if (markResult.StartsWith("OK"))
             {
                  // Pdf:Inventory must hold "true" or "false"; bool.Parse throws on a missing or
                  // other value.
@@ -140,7 +140,7 @@ namespace LorvaTec.Api.Controllers
                 if (inv)
                     foreach (var shops in results)
                     {
-                      var j =  await Mediator.Send(new MinusSurplusCommand() { Barcode=shops.Barcode, Quantity= shops.Quantity });
+                      await Mediator.Send(new MinusSurplusCommand() { Barcode=shops.Barcode, Quantity= shops.Quantity });
                     }
 
                 var Params = new DeliveryNoteParameters() {
@@ -153,12 +153,12 @@ namespace LorvaTec.Api.Controllers
                     PrintDate = DateTime.Now.ToString(),
                     ShowPicture = false.ToString() };
 
-                List<ReportParameter> reportparamaters = new List<ReportParameter>();
+                List<ReportParameter> reportParameters = new List<ReportParameter>();
                 // Each property of the parameters object becomes a report parameter of the same
                 // name, so the names must match the parameters declared in the .rdlc file.
                 foreach (KeyValuePair<string, string> item in Params.toDictionary<DeliveryNoteParameters>())
                 {
-                    reportparamaters.Add(new ReportParameter(item.Key, item.Value));
+                    reportParameters.Add(new ReportParameter(item.Key, item.Value));
                 }
 
                 string CountrySpecific;
@@ -184,7 +184,7 @@ namespace LorvaTec.Api.Controllers
                 // The data source name must equal the dataset name used inside the report
                 // definition.
                 localReport.DataSources.Add(new ReportDataSource("DataSet1", dataSource));
-                localReport.SetParameters(reportparamaters);   
+                localReport.SetParameters(reportParameters);   
                 byte[] reportBytes = localReport.Render("pdf");
                 DirectoryInfo dataFiles = new DirectoryInfo(configuration["Pdf:Path"]);
                 // The disk copy is written only when the configured folder already exists; it is
@@ -204,13 +204,12 @@ namespace LorvaTec.Api.Controllers
                     Position = 0
                 };
 
-                // Despite its name, this holds the content type; the download name is fixed for
-                // every document.
-                string fileName = "application/pdf";
+                // The download name is fixed for every document.
+                string contentType = "application/pdf";
                 
-                return new FileStreamResult(stream, fileName) { FileDownloadName = "FileasStream.pdf" };
+                return new FileStreamResult(stream, contentType) { FileDownloadName = "FileasStream.pdf" };
             }
-            return BadRequest(v);
+            return BadRequest(markResult);
         }
 
         [HttpPost()]
@@ -269,10 +268,10 @@ namespace LorvaTec.Api.Controllers
                 return BadRequest(ex.Message);
             }
         }
-        [HttpDelete("{DocuemntId}/{Id}")]
-        public async Task<ActionResult<string>> DeleteOne([FromRoute]int DocuemntId, [FromRoute] int Id )
+        [HttpDelete("{DocumentId}/{Id}")]
+        public async Task<ActionResult<string>> DeleteOne([FromRoute]int DocumentId, [FromRoute] int Id )
         {
-            var result = await Mediator.Send(new DeleteOneProductCommand() { DocumentId=DocuemntId, Id=Id });
+            var result = await Mediator.Send(new DeleteOneProductCommand() { DocumentId=DocumentId, Id=Id });
             return result.StartsWith("OK") ? Ok(result) : BadRequest(result);
         }
 
