@@ -249,18 +249,18 @@ namespace LorvaTec.Api.Controllers
                                     if (ds.Tables[0].Columns[j].DataType == typeof(decimal) ||
                                         ds.Tables[0].Columns[j].DataType == typeof(float) ||
                                         ds.Tables[0].Columns[j].DataType == typeof(int)){
-                                        sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName.ToString() + "\":" + (ds.Tables[0].Rows[i][j] is System.DBNull ? "null" : System.Convert.ToString(ds.Tables[0].Rows[i][j], System.Globalization.CultureInfo.InvariantCulture)) + ",");
+                                        sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName + "\":" + (ds.Tables[0].Rows[i][j] is System.DBNull ? "null" : System.Convert.ToString(ds.Tables[0].Rows[i][j], System.Globalization.CultureInfo.InvariantCulture)) + ",");
 
                                     }
                                     else
                                     {
-                                        sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName.ToString() + "\":" + System.Text.Json.JsonSerializer.Serialize(ds.Tables[0].Rows[i][j].ToString()) + ",");
+                                        sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName + "\":" + System.Text.Json.JsonSerializer.Serialize(ds.Tables[0].Rows[i][j].ToString()) + ",");
 
                                     }
                                 }
                                 else if (j == ds.Tables[0].Columns.Count - 1)
                                 {
-                                    sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName.ToString() + "\":" + System.Text.Json.JsonSerializer.Serialize(ds.Tables[0].Rows[i][j].ToString()));
+                                    sb.Append("\"" + ds.Tables[0].Columns[j].ColumnName + "\":" + System.Text.Json.JsonSerializer.Serialize(ds.Tables[0].Rows[i][j].ToString()));
 
                                 }
                             }
