@@ -137,9 +137,9 @@ namespace LorvaTec.Api.Controllers
 			string rslt = await Mediator.Send(command);
 			if (rslt.StartsWith("OK"))
 			{
-				Models.Entities.User? rslt2 = await Mediator.Send(new GetUserByIdCommand() { Id = command.Id });
-				if (rslt2 != null)
-					return Ok(rslt2);
+				Models.Entities.User? user = await Mediator.Send(new GetUserByIdCommand() { Id = command.Id });
+				if (user != null)
+					return Ok(user);
 				else
 					return NotFound();
 			}
