@@ -26,8 +26,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         {
             // The command is mapped to a plain ProofReadingSummary first, so storage gets the
             // entity type and not the request type.
-            var result = await proofReading.CreateNewProofReading(mapper.Map<ProofReadingSummary>(request));
-            return result;
+            return await proofReading.CreateNewProofReading(mapper.Map<ProofReadingSummary>(request));
         }
     }
 }

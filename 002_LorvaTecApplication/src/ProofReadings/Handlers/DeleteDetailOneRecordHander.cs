@@ -22,8 +22,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         {
             // The order of arguments is ProofId first and then the row Id, the same as on the
             // command.
-            var result = await proofReading.DeleteOneProduct(request.ProofId, request.Id);
-            return result;
+            return await proofReading.DeleteOneProduct(request.ProofId, request.Id);
         }
     }
 }

@@ -20,8 +20,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         }
         public async Task<string> Handle(DeleteSummaryCommand request, CancellationToken cancellationToken)
         {
-            var result = await proofReading.DeleteOne(request.ProofId);
-            return result;
+            return await proofReading.DeleteOne(request.ProofId);
         }
     }
 }

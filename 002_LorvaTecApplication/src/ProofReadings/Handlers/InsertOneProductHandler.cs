@@ -26,8 +26,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         {
             // The command is mapped to a plain ProofReading before storage, so no request type
             // reaches storage.
-            var result = await proofReading.InsertOneProduct(mapper.Map<ProofReading>(request));
-            return result;
+            return await proofReading.InsertOneProduct(mapper.Map<ProofReading>(request));
         }
     }
 }

@@ -26,8 +26,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         public async Task<string> Handle(UpdateDetailCommand request, CancellationToken cancellationToken)
         {
             // The command is mapped to the entity type first, as InsertOneProductHandler does.
-            var result = await proofReading.UpdateOneDetail(mapper.Map<ProofReading>(request));
-            return result;
+            return await proofReading.UpdateOneDetail(mapper.Map<ProofReading>(request));
         }
     }
 }

@@ -24,8 +24,7 @@ namespace LorvaTec.Application.ProofReadings.Handlers
         {
             // The command is passed to storage without mapping, because it is already a
             // ProofReadingSummary.
-            var result = await proofReading.UpdateOneSummary(request);
-            return result;
+            return await proofReading.UpdateOneSummary(request);
         }
     }
 }

@@ -23,8 +23,7 @@ namespace LorvaTec.Application.Shops.Handlers
         public async Task<string> Handle(MarkAsPrintedCommand request, CancellationToken cancellationToken)
         {
             // The result string comes unchanged from storage; no check happens here.
-            var result = await shoppingList.MarkAsPrinted(request.DocumentId);
-            return result;
+            return await shoppingList.MarkAsPrinted(request.DocumentId);
         }
     }
 }

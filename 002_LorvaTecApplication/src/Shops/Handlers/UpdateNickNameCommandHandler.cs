@@ -23,8 +23,7 @@ namespace LorvaTec.Application.Shops.Handlers
         {
             // Both ids are passed on as given, even when null or equal; only storage decides the
             // outcome.
-            var result = await ShoppingList.UpdateNickName(request.OldTableId, request.NewTableId);
-            return result;
+            return await ShoppingList.UpdateNickName(request.OldTableId, request.NewTableId);
         }
     }
 }

@@ -23,8 +23,7 @@ namespace LorvaTec.Application.Shops.Handlers
         {
             // The command is itself a ShoppingListNewOne, so it goes to storage without any
             // mapping.
-            var result = await shoppingList.UpdateOne(request);
-            return result;
+            return await shoppingList.UpdateOne(request);
         }
     }
 }
