@@ -20,7 +20,7 @@ namespace LorvaTec.Application.Shops.Handlers
         }
 
         /// <summary>
-        /// No validator is shown for this command, so the flag reaches storage as sent.
+        /// No validator exists for this command, so the flag reaches storage as sent.
         /// </summary>
         public async Task<string> Handle(DeleteAllDocumentCommand request, CancellationToken cancellationToken)
         {

@@ -24,8 +24,7 @@ namespace LorvaTec.Application.Users.Handlers
         }
 
         /// <summary>
-        /// No validator exists for this command in the shown code, so an Id of zero reaches
-        /// storage.
+        /// No validator exists for this command, so an Id of zero reaches storage.
         /// </summary>
         public async Task<User> Handle(GetUserByIdCommand request, CancellationToken cancellationToken)
         {
