@@ -22,12 +22,12 @@ namespace LorvaTec.Infrastructure.Repositories
         private readonly IConfiguration configuration;
         public ProofReadingRepository(IConfiguration configuration)
         {
-            byte[] KETY = new byte[24], IV = new byte[8];
+            byte[] KEY = new byte[24], IV = new byte[8];
             // Settings values use "~" in place of "=" (for example as Base64 padding), so it is
             // swapped back before decrypting. The user id and the password are decrypted with
             // separate IV arrays.
-            username = Decrypt.Password(configuration["userid"].Replace("~", "="), KETY, IV);
-            password = Decrypt.Password(configuration["password"].Replace("~", "="), KETY,
+            username = Decrypt.Password(configuration["userid"].Replace("~", "="), KEY, IV);
+            password = Decrypt.Password(configuration["password"].Replace("~", "="), KEY,
                        new byte[8]);
             this.configuration = configuration;
         }
@@ -198,8 +198,8 @@ namespace LorvaTec.Infrastructure.Repositories
                     if (await connection.ExecuteAsync(sql, new { proofId = documentId, Id }) > 0)
                     {
                         sql = "select id from ProofReadingDetails where proofid=@proofId";
-                        var m = await connection.QueryAsync<int>(sql, new { proofId = documentId });
-                        if (m.Count() == 0)
+                        var remainingIds = await connection.QueryAsync<int>(sql, new { proofId = documentId });
+                        if (remainingIds.Count() == 0)
                         {
                             var res = await DeleteOne(documentId);
                             // DeleteOne returns exactly "OK" on success. Any other text means the
