@@ -26,8 +26,8 @@ namespace LorvaTec.Infrastructure.Repositories
             // Config values store "~" in place of "=", so it is swapped back before decryption;
             // the decrypted pair fills the {0} and {1} slots of the "Shop" connection string used
             // by every method.
-            Username = Encryption.Decrypt.Password($"{configuration["userid"].Replace("~","=")}", salt, key);
-            Password = Encryption.Decrypt.Password($"{configuration["password"].Replace("~", "=")}", salt,
+            Username = Encryption.Decrypt.Password(configuration["userid"].Replace("~","="), salt, key);
+            Password = Encryption.Decrypt.Password(configuration["password"].Replace("~", "="), salt,
                 new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 ,0x00});
         }
 
@@ -233,7 +233,7 @@ namespace LorvaTec.Infrastructure.Repositories
         /// <summary>
         /// Returns the items of one document, an empty list when it has none, or null on error.
         /// </summary>
-        public async Task<List<ShoppingList>> GetOne(int docuemtnId)
+        public async Task<List<ShoppingList>> GetOne(int documentId)
         {
             var sql = $"select * from {TableShoppingList} where DocumentID=@DocumentID;";
             using (var connection = new SqlConnection(string.Format(configuration.GetConnectionString("Shop"), Username, Password)))
@@ -241,7 +241,7 @@ namespace LorvaTec.Infrastructure.Repositories
                 connection.Open();
                 try
                 {
-                    var result = await connection.QueryAsync<ShoppingList>(sql, new { DocumentID = docuemtnId });
+                    var result = await connection.QueryAsync<ShoppingList>(sql, new { DocumentID = documentId });
                     return result.ToList();
                 }
                 catch (Exception)
