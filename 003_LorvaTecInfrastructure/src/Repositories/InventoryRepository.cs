@@ -51,22 +51,22 @@ namespace LorvaTec.Infrastructure.Repositories
             // Drops the trailing comma after the last name and parameter.
             sb_FieldName.Remove(sb_FieldName.Length - 1, 1);
             sb_FieldValue.Remove(sb_FieldValue.Length - 1, 1);
-            var insert = $"insert into {TableName}  ({sb_FieldName}) values ({sb_FieldValue});";
+            var sql = $"insert into {TableName}  ({sb_FieldName}) values ({sb_FieldValue});";
             try
             {
                 using (SqlConnection connection = new SqlConnection(string.Format(configuration.GetConnectionString("Shop"), Username, Password)))
                 {
                     // ExecuteAsync returns the number of affected rows, not a generated key, so
                     // the reply reads "OK 1 Added" for one inserted row.
-                    var id = await connection.ExecuteAsync(insert, inventory);
+                    var id = await connection.ExecuteAsync(sql, inventory);
                     using (SqlConnection Sklad = new SqlConnection(string.Format(configuration.GetConnectionString("DefalutConnection"), Username, Password)))
                     {
                         Sklad.Open();
                         // An existing inventuraList means counting has started; Clear drops it to
                         // start over.
-                        insert = "SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'inventuraList';";
+                        sql = "SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'inventuraList';";
                         bool hasRows;
-                        using (SqlCommand cmd = new SqlCommand(insert, Sklad))
+                        using (SqlCommand cmd = new SqlCommand(sql, Sklad))
                         {
                             using (SqlDataReader reader = cmd.ExecuteReader())
                                 hasRows = reader.HasRows;
@@ -76,11 +76,11 @@ namespace LorvaTec.Infrastructure.Repositories
                             // The first scan creates inventuraList with SELECT INTO, holding the
                             // other unreserved, nonzero-stock items of the same name, excluding
                             // the scanned barcode.
-                            insert = $"select nazov,cena,barcode,kod,surplus into inventuraList from {configuration["UseTable"]} where nazov=@nazov and barcode<>@barcode and reserved='false' and surplus<>0;";
-                            using (SqlCommand cmd1 = new SqlCommand(insert, Sklad))
+                            sql = $"select nazov,cena,barcode,kod,surplus into inventuraList from {configuration["UseTable"]} where nazov=@nazov and barcode<>@barcode and reserved='false' and surplus<>0;";
+                            using (SqlCommand cmd1 = new SqlCommand(sql, Sklad))
                             {
-                                cmd1.Parameters.AddWithValue("@nazov", (object)inventory.Nazov ?? string.Empty);
-                                cmd1.Parameters.AddWithValue("@barcode", (object)inventory.Barcode ?? string.Empty);
+                                cmd1.Parameters.AddWithValue("@nazov", inventory.Nazov ?? string.Empty);
+                                cmd1.Parameters.AddWithValue("@barcode", inventory.Barcode ?? string.Empty);
                                 cmd1.ExecuteNonQuery();
                             }
                         }
@@ -88,11 +88,11 @@ namespace LorvaTec.Infrastructure.Repositories
                         {
                             // The @nazov parameter is unused here but is kept so the later queries
                             // on this command can use it.
-                            insert = "select top 1 surplus from inventuraList where barcode=@barcode;";
-                            using (SqlCommand cmd2 = new SqlCommand(insert, Sklad))
+                            sql = "select top 1 surplus from inventuraList where barcode=@barcode;";
+                            using (SqlCommand cmd2 = new SqlCommand(sql, Sklad))
                             {
-                                cmd2.Parameters.AddWithValue("@nazov", (object)inventory.Nazov ?? string.Empty);
-                                cmd2.Parameters.AddWithValue("@barcode", (object)inventory.Barcode ?? string.Empty);
+                                cmd2.Parameters.AddWithValue("@nazov", inventory.Nazov ?? string.Empty);
+                                cmd2.Parameters.AddWithValue("@barcode", inventory.Barcode ?? string.Empty);
                                 // A scanned barcode that is already listed is now counted, so it
                                 // leaves the list.
                                 if (cmd2.ExecuteScalar() != null)
@@ -107,8 +107,8 @@ namespace LorvaTec.Infrastructure.Repositories
                                     // name; a name already in the list is not loaded again.
                                     if (cmd2.ExecuteScalar() == null)
                                     {
-                                        insert = $"insert into inventuraList select  nazov,cena,barcode,kod,surplus from {configuration["UseTable"]} where nazov=@nazov and barcode<>@barcode and reserved='false' and surplus<>0;";
-                                        cmd2.CommandText = insert;
+                                        sql = $"insert into inventuraList select  nazov,cena,barcode,kod,surplus from {configuration["UseTable"]} where nazov=@nazov and barcode<>@barcode and reserved='false' and surplus<>0;";
+                                        cmd2.CommandText = sql;
                                         cmd2.ExecuteNonQuery();
                                     }
                                 }
