@@ -562,7 +562,7 @@ namespace LorvaTec.Infrastructure.Repositories
 
                         if (reader.HasRows) // if there are rows
                         {
-                            DateTime DateBorder = System.DateTime.Today.AddDays(Convert.ToDouble(days)); //before this date
+                            DateTime DateBorder = System.DateTime.Today.AddDays(days); //before this date
                             while (reader.Read()) //get data
                             {
                                 //多个过期日期分离
@@ -625,8 +625,8 @@ namespace LorvaTec.Infrastructure.Repositories
                                 {
                                     try
                                     {
-                                        var warnningReport = GetObjectFromReader(readerNeg);
-                                        sklads.Add(warnningReport);
+                                        var warningReport = GetObjectFromReader(readerNeg);
+                                        sklads.Add(warningReport);
                                     }
                                     catch (Exception ex)
                                     {
@@ -955,10 +955,10 @@ namespace LorvaTec.Infrastructure.Repositories
 
             //获取前12位的A和B端的数据总和
             for (i = 12; i >= 2; i -= 2) //左边第一位数字乘以3
-                TotalA += Convert.ToInt32((string)DigitString.Substring(i - 1, 1));
+                TotalA += Convert.ToInt32(DigitString.Substring(i - 1, 1));
             TotalA *= 3;
             for (i = 11; i >= 1; i -= 2)
-                TotalB += Convert.ToInt32((string)DigitString.Substring(i - 1, 1));
+                TotalB += Convert.ToInt32(DigitString.Substring(i - 1, 1));
 
             //加偶数位，合计与奇数数位的和相加
             Total = TotalA + TotalB;
@@ -1020,7 +1020,7 @@ namespace LorvaTec.Infrastructure.Repositories
                                     var IV = new byte[24];
                                     var salt = new byte[8];
                                     var Password = new byte[9];
-                                    _MycustomerID = Encryption.Decrypt.Password((string)objvalue.ToString(), IV, salt, Encoding.GetEncoding(1250).GetString(Password));
+                                    _MycustomerID = Encryption.Decrypt.Password(objvalue.ToString(), IV, salt, Encoding.GetEncoding(1250).GetString(Password));
                                 }
                             }
                         }
