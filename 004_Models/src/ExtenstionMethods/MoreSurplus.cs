@@ -152,9 +152,7 @@ namespace Models.ExtenstionMethods
             }
 
 
-            string result = GetString(ColorGroup1, SizeGroup1);
-
-            return result;
+            return GetString(ColorGroup1, SizeGroup1);
         }
         /// <summary>
         /// A colour part always gets a trailing '|', even with no sizes. A size-only result has no
