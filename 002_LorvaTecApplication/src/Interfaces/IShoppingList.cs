@@ -7,7 +7,7 @@ namespace LorvaTec.Application.Interfaces
 {
     public interface IShoppingList
     {
-        Task<List<ShoppingListSummary>> GetAll(bool IncludePrinted =false);
+        Task<List<ShoppingListSummary>> GetAll(bool OnlyPrinted =false);
         Task<string> AddNew(AddNewCommand summary);
 
         Task<string> AddOneProduct(AddOneProductCommand oneProduct);

@@ -206,13 +206,12 @@ namespace LorvaTec.Infrastructure.Repositories
         }
 
         /// <summary>
-        /// With IncludePrinted false only unprinted lists are returned, treating a NULL isPrinted
-        /// as unprinted; with true only printed ones are returned, not all lists. Returns null on
-        /// error.
+        /// With OnlyPrinted false only unprinted lists are returned, treating a NULL isPrinted
+        /// as unprinted; with true only printed ones are returned. Returns null on error.
         /// </summary>
-        public async Task<List<ShoppingListSummary>> GetAll(bool IncludePrinted=false)
+        public async Task<List<ShoppingListSummary>> GetAll(bool OnlyPrinted=false)
         {
-            string cond= IncludePrinted? " where isPrinted='true'": " where (isPrinted is Null or isPrinted='false')";
+            string cond= OnlyPrinted? " where isPrinted='true'": " where (isPrinted is Null or isPrinted='false')";
             var sql = $"select * from {TableShoppingListSummary}"+cond;
             using (var connection = new SqlConnection(string.Format(configuration.GetConnectionString("Shop"), Username, Password)))
             {
