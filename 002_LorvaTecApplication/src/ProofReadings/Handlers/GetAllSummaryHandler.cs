@@ -35,8 +35,8 @@ namespace LorvaTec.Application.ProofReadings.Handlers
                 // first.
                 foreach (var item in result)
                 {
-                    var proofDto = mapper.Map<ProofReadingSummary>(item);
-                    list.Add(proofDto);
+                    var summary = mapper.Map<ProofReadingSummary>(item);
+                    list.Add(summary);
                 }
             return list;
         }

@@ -34,8 +34,8 @@ namespace LorvaTec.Application.ProofReadings.Handlers
                 // An empty result gives an empty list; a null result throws inside the try.
                 foreach (var item in result)
                 {
-                    var proofDto = mapper.Map<ProofReading>(item);
-                    list.Add(proofDto);
+                    var detail = mapper.Map<ProofReading>(item);
+                    list.Add(detail);
                 }
                 return list;
             }
