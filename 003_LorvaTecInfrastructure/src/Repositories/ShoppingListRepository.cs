@@ -94,8 +94,8 @@ namespace LorvaTec.Infrastructure.Repositories
             }
         }
 
-        private static void SetDocumentId(List<ShoppingList> summary, int NewDocumentId){
-            foreach (var item in summary)
+        private static void SetDocumentId(List<ShoppingList> shoppingLists, int NewDocumentId){
+            foreach (var item in shoppingLists)
             {
                 item.DocumentId = NewDocumentId;
             }
